@@ -1,0 +1,98 @@
+using MySql.Data.MySqlClient;
+using OMSDataSync.Models;
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace OMSDataSync
+{
+    public class FileRepository
+    {
+        public async Task<bool> Save(List<FileDetailsModel> bd)
+        {
+            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            MySqlCommand command = conn.CreateCommand();
+            conn.Open();
+            try
+            {
+                command.CommandTimeout = 0;
+                foreach (var bk in bd)
+                {
+                    command.CommandText = @"replace into oms_leopards.fileinfo(filename, parentfolder, filesize, createdate,lut,version)
+                   values(@filename, @parentfolder, @filesize, @createdate,@Lut,@version)";
+                    command.Parameters.AddWithValue("@filename", bk.FileName);
+                    command.Parameters.AddWithValue("@parentfolder", bk.ParentFolder);
+                    command.Parameters.AddWithValue("@filesize",bk.FileSize);
+                    command.Parameters.AddWithValue("@createdate", bk.CreateDate);
+                    command.Parameters.AddWithValue("@lut", bk.lut);
+                    command.Parameters.AddWithValue("@version", bk.Version);
+                    await command.ExecuteNonQueryAsync();
+                    command.Parameters.Clear();
+                }
+                conn.Close();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        public async Task<List<FileDetailsModel>> GetLocalFile()
+        {
+            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            MySqlCommand command = conn.CreateCommand();
+            try
+            {
+                conn.Open();
+                command.CommandTimeout = 0;
+                command.CommandText = @"select * from  oms_leopards.fileinfo order by 2";
+                DbDataReader dr = await command.ExecuteReaderAsync();
+                List<FileDetailsModel> local = new List<FileDetailsModel>();
+                while (dr.Read())
+                {
+                    FileDetailsModel file = new FileDetailsModel();
+                    file.CreateDate = Convert.ToDateTime(dr["createdate"]);
+                    file.FileName = dr["filename"].ToString();
+                    file.ParentFolder = dr["parentfolder"].ToString();
+                    file.FileSize =Convert.ToDouble(dr["filesize"]);
+                    file.lut = Convert.ToDouble(dr["lut"]);
+                    local.Add(file);
+                }
+                conn.Close();
+                return local;
+            }
+            catch(Exception ex)
+            {
+                throw ex;
+            }
+        }
+        public async Task<bool> UpdateFile(FileDetailsModel model)
+        {
+            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            MySqlCommand command = conn.CreateCommand();
+            try
+            {
+                conn.Open();
+                command.CommandTimeout = 0;
+                command.CommandText = @"replace into oms_leopards.fileinfo(filename, parentfolder, filesize, createdate,lut)
+                   values(@filename, @parentfolder, @filesize, @createdate,@Lut)";
+                command.Parameters.AddWithValue("@filename", model.FileName);
+                command.Parameters.AddWithValue("@parentfolder", model.ParentFolder);
+                command.Parameters.AddWithValue("@filesize", model.FileSize);
+                command.Parameters.AddWithValue("@createdate", model.CreateDate);
+                command.Parameters.AddWithValue("@lut", model.lut);
+                await command.ExecuteNonQueryAsync();
+                conn.Close();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+    }
+}
