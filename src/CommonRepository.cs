@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
-using static OMSDataSync.AttachmentProvider;
 
 namespace OMSDataSync
 {

@@ -53,9 +53,8 @@ namespace OMSDataSync
         {
             try
             {
-                Debugger.Launch();
                 string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-                string file = path.Remove(0, 8);
+                string file = new Uri(path).LocalPath;
                 FileVersionInfo expressfileinfo = FileVersionInfo.GetVersionInfo(file);
                 Version CurrentFileVersion = new Version(expressfileinfo.FileVersion);
                 Version LastestVersion = CommFunctions.GetUpdateVersion();

@@ -10,6 +10,6 @@ namespace OMSDataSync.Models
         public string End_Cn { get; set; }
         public string Station_Id { get; set; }
         public long Lut { get; set; }
-        public bool Is_Daraz { get; set; }
+        public bool Is_Lanterio { get; set; }
     }
 }

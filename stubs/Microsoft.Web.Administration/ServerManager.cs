@@ -1,0 +1,54 @@
+// Stand-in for IIS (Microsoft.Web.Administration): IIS is a host program and is not rebuilt here.
+// The sites and their states live in a plain text file, "Name State" a line, whose path the
+// IisSitesFile setting gives, so that a stop made through one ServerManager is seen by the next.
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+
+namespace Microsoft.Web.Administration
+{
+    public enum ObjectState
+    {
+        Starting,
+        Started,
+        Stopping,
+        Stopped,
+        Unknown
+    }
+
+    public class ServerManager
+    {
+        internal static string SitesFile => ConfigurationManager.AppSettings["IisSitesFile"];
+
+        public List<Site> Sites { get; } = File.Exists(SitesFile)
+            ? File.ReadAllLines(SitesFile).Where(l => l.Trim().Length > 0).Select(l => l.Trim().Split(' ')).Select(p => new Site(p[0], (ObjectState)Enum.Parse(typeof(ObjectState), p[1]))).ToList()
+            : new List<Site>();
+    }
+
+    public class Site
+    {
+        internal Site(string name, ObjectState state)
+        {
+            Name = name;
+            State = state;
+        }
+
+        public string Name { get; }
+
+        public ObjectState State { get; private set; }
+
+        public ObjectState Start() => Save(ObjectState.Started);
+
+        public ObjectState Stop() => Save(ObjectState.Stopped);
+
+        private ObjectState Save(ObjectState state)
+        {
+            State = state;
+            var lines = File.ReadAllLines(ServerManager.SitesFile).Select(l => l.Trim().Split(' ')[0] == Name ? Name + " " + state : l);
+            File.WriteAllLines(ServerManager.SitesFile, lines);
+            return state;
+        }
+    }
+}
