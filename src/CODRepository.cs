@@ -141,9 +141,7 @@ namespace OMSDataSync
                     dbCmd.Parameters.AddWithValue("@cn_number", consignment.Cn_Number);
                     dbCmd.Parameters.AddWithValue("@consignment_name", consignment.Consignment_Name_Eng);
                     dbCmd.Parameters.AddWithValue("@consignment_phone", consignment.Consignment_Phone);
-                    // A null Consignment_Address throws here, because the cleaning above leaves
-                    // null in place.
-                    dbCmd.Parameters.AddWithValue("@consignment_address", consignment.Consignment_Address.Replace("\"", ""));
+                    dbCmd.Parameters.AddWithValue("@consignment_address", consignment.Consignment_Address?.Replace("\"", ""));
                     dbCmd.Parameters.AddWithValue("@shipment_name", consignment.Shipment_Name_Eng);
                     dbCmd.Parameters.AddWithValue("@shipment_phone", consignment.Shipment_Phone);
                     dbCmd.Parameters.AddWithValue("@shipment_address", consignment.Shipment_Address.Replace("\"", ""));
