@@ -186,8 +186,7 @@ CREATE TABLE oms_leopards_online.dispatch_van_loading LIKE oms_leopards.dispatch
 ALTER TABLE oms_leopards_online.dispatch_van_loading ADD PRIMARY KEY (item, branch_id);
 
 CREATE TABLE elrolia.cod_ranges (
-  start_cn VARCHAR(20) NOT NULL, end_cn VARCHAR(20) NOT NULL, station_id VARCHAR(10) NOT NULL, lut DOUBLE,
-  PRIMARY KEY (start_cn, end_cn, station_id));
+  start_cn VARCHAR(20) NOT NULL, end_cn VARCHAR(20) NOT NULL, station_id VARCHAR(10) NOT NULL, lut DOUBLE);
 CREATE TABLE elrolia.lanterio_ranges LIKE elrolia.cod_ranges;
 
 CREATE TABLE elrolia.book_dispatch (
