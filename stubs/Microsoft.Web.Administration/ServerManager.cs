@@ -11,11 +11,8 @@ namespace Microsoft.Web.Administration
 {
     public enum ObjectState
     {
-        Starting,
         Started,
-        Stopping,
-        Stopped,
-        Unknown
+        Stopped
     }
 
     public class ServerManager
@@ -39,16 +36,15 @@ namespace Microsoft.Web.Administration
 
         public ObjectState State { get; private set; }
 
-        public ObjectState Start() => Save(ObjectState.Started);
+        public void Start() => Save(ObjectState.Started);
 
-        public ObjectState Stop() => Save(ObjectState.Stopped);
+        public void Stop() => Save(ObjectState.Stopped);
 
-        private ObjectState Save(ObjectState state)
+        private void Save(ObjectState state)
         {
             State = state;
             var lines = File.ReadAllLines(ServerManager.SitesFile).Select(l => l.Trim().Split(' ')[0] == Name ? Name + " " + state : l);
             File.WriteAllLines(ServerManager.SitesFile, lines);
-            return state;
         }
     }
 }
