@@ -18,14 +18,14 @@ namespace OMSDataSync
         public async Task<string> getScript()
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
                 query = "SELECT station_id FROM oms_leopards.db_script where status=0";
                 var result = await conn.QueryAsync<string>(query, new { });
                 await conn.CloseAsync();
-                return result.ToString();
+                return string.Join(",", result);
             }
             catch (Exception ex)
             {

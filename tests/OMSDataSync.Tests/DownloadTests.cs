@@ -48,12 +48,13 @@ namespace OMSDataSync.Tests
         [Fact]
         public async Task Db_script_is_run_and_its_response_uploaded()
         {
-            Env.Publish("DbScriptModel", new { Id = 1, Branch_Id = Env.Branch, Script_Text = "insert into oms_leopards.db_script values (592, 1)" });
+            Env.Publish("DbScriptModel", new { Id = 1, Branch_Id = Env.Branch, Script_Text = "insert into oms_leopards.db_script values (592, 0)" });
 
             Assert.True(await Program.DownloadScrip(Env.Branch));
 
             Assert.Equal(new[] { 592 }, Env.Rows<int>("select station_id from oms_leopards.db_script"));
             Assert.Equal("OK", (string)Env.Uploaded("DbScript")[0]["Response_Text"]);
+            Assert.Equal("592", await new RunDBScript().getScript());
         }
 
         [Fact]
