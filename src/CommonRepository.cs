@@ -17,7 +17,7 @@ namespace OMSDataSync
         public async Task<double> getRouteMaxLut()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -40,7 +40,7 @@ namespace OMSDataSync
         public async Task<bool> SaveRoute(List<Models.RouteModel> routes)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             List<GatepassResult> gpass = new List<GatepassResult>();
             try
             {
@@ -103,7 +103,7 @@ namespace OMSDataSync
         public async Task<double> getMaxUserLut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -121,17 +121,16 @@ namespace OMSDataSync
             }
         }
         /// <summary>
-        /// Returns the highest lut over all of book_courier, or 9999999 when the table is empty.
-        /// The branch_id parameter is supplied, but the query does not reference it.
+        /// Returns the highest lut of the branch's book_courier rows, or 9999999 when it has none.
         /// </summary>
         public async Task<double> getMaxBooksLut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                query = @"SELECT if(max(lut) is null,9999999,max(lut))as lut FROM oms_leopards.book_courier";
+                query = @"SELECT if(max(lut) is null,9999999,max(lut))as lut FROM oms_leopards.book_courier where branch_id=@branch_id";
                 var result = await conn.ExecuteScalarAsync(query, new
                 {
                     branch_id = BranchId,
@@ -154,11 +153,11 @@ namespace OMSDataSync
         public async Task<bool> SaveBooksCourier(List<Models.BookCourierModel> books)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                var trans = await conn.BeginTransactionAsync();
+                using var trans = await conn.BeginTransactionAsync();
                 string values = "";
                 string ovalues = "";
                 var parms = new DynamicParameters();
@@ -273,7 +272,7 @@ namespace OMSDataSync
         public async Task<List<CourierModel>> GetAllCouriers(int Branch_id)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -297,7 +296,7 @@ namespace OMSDataSync
         public async Task<bool> SaveUsers(List<Models.UserModel> users)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -343,7 +342,7 @@ namespace OMSDataSync
         public async Task<bool> SaveRanges(List<Models.RangesModel> users,int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -414,7 +413,7 @@ namespace OMSDataSync
         public async Task<int> getCheckRangeExits(string Start_Cn, string End_Cn, int BranchId, bool Is_Lanterio)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -448,7 +447,7 @@ namespace OMSDataSync
         public async Task<double> getMaxRangeslut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -473,7 +472,7 @@ namespace OMSDataSync
         public async Task<double> getMaxPincodelut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -497,7 +496,7 @@ namespace OMSDataSync
         public async Task<bool> SavePincode(List<NavPinModel> codes)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -530,7 +529,7 @@ namespace OMSDataSync
         public async Task<long> getMaxDropBoxId(int OriginId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -556,7 +555,7 @@ namespace OMSDataSync
         public async Task<bool> SaveCODDropBox(List<CODDropBoxModel> codes)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -621,7 +620,7 @@ namespace OMSDataSync
         public async Task<double> getMaxCourierLut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -641,7 +640,7 @@ namespace OMSDataSync
         public async Task<bool> SaveCourier(List<Models.CourierModel> couriers)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -683,7 +682,7 @@ namespace OMSDataSync
         public async Task<double> getMaxVanLut(int BranchId)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -706,7 +705,7 @@ namespace OMSDataSync
         public async Task<bool> SaveVan(List<Models.VanModel> vans)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -745,7 +744,7 @@ namespace OMSDataSync
         public async Task<bool> SaveCity(List<Models.CityModel> cities)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -789,7 +788,7 @@ namespace OMSDataSync
         public async Task<bool> SaveBranch(List<Models.BranchModel> branches)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -837,7 +836,7 @@ namespace OMSDataSync
         public async Task<double> getMaxCityLut()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -857,7 +856,7 @@ namespace OMSDataSync
         public async Task<double> getMaxBranchLut()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -879,7 +878,7 @@ namespace OMSDataSync
         public async Task<long> getMaxEShipBookingId(int Branchid)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -896,7 +895,7 @@ namespace OMSDataSync
         public async Task<bool> SaveEshipBooking(List<Models.EShipBookingModel> booking)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -1012,7 +1011,7 @@ namespace OMSDataSync
         public async Task<long> getMaxEShipVolumeWeightRecordId()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -1033,7 +1032,7 @@ namespace OMSDataSync
         public async Task<bool> SaveEshipVolumeWeight(List<Models.EshipVolumeWeight> booking)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -1074,7 +1073,7 @@ namespace OMSDataSync
         public async Task<DateTime> getMaxDatetimeFromShipperAdvice()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -1095,7 +1094,7 @@ namespace OMSDataSync
         public async Task<bool> SaveShipperAdvice(List<Models.ShipperAdviceModel> booking)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             int a = 1;
             try
             {
@@ -1134,11 +1133,11 @@ namespace OMSDataSync
                         }
                         catch (Exception ex)
                         {
-                            // A failing full batch is dropped and the loop carries on with the
-                            // next rows, so those 250 rows are not written. Only a failure in the
-                            // final partial batch reaches the caller.
+                            // A failing full batch reaches the caller, as a failure in the final
+                            // partial batch does, so those 250 rows are not taken as written.
                             data = "";
                             parms = new DynamicParameters();
+                            throw;
                         }
                     }
                     i++;
@@ -1163,7 +1162,7 @@ namespace OMSDataSync
         public async Task<double> getMaxLutInstructions()
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -1183,7 +1182,7 @@ namespace OMSDataSync
         public async Task<bool> SaveInstructions(List<InstructionModel> codes)
         {
             string query = string.Empty;
-            var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
+            using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();

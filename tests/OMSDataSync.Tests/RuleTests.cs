@@ -64,6 +64,17 @@ namespace OMSDataSync.Tests
         }
 
         [Fact]
+        public async Task A_failed_booklet_download_leaves_no_booklet_locked()
+        {
+            Env.Publish("BookCourierModel", Enumerable.Range(1, 101).Select(i => (object)new { Cn_Number = "BK" + i, Cour_Code = "C01", Remarks = new string('x', i == 101 ? 300 : 1), Lut = 20000000 }).ToArray());
+
+            Assert.False(await Program.DownloadBooksCourier(Env.Branch, await common.getMaxBooksLut(Env.Branch)));
+
+            Env.Sql("set innodb_lock_wait_timeout = 1; replace into oms_leopards.book_courier (cn_number) values ('BK1')");
+            Assert.Equal(new[] { 0 }, Env.Rows<int>("select count(*) from elrolia.book_dispatch"));
+        }
+
+        [Fact]
         public async Task A_db_script_that_deletes_drops_or_truncates_is_not_run()
         {
             Env.Publish("DbScriptModel", new { Id = 1, Branch_Id = Env.Branch, Script_Text = "DELETE FROM oms_leopards.control" });
@@ -93,11 +104,13 @@ namespace OMSDataSync.Tests
             Env.Sql("insert into oms_leopards.dispatch_details (item_no, branch_id, dispatch_date, dispatch_time, activity, sync) values ('CN1', 592, curdate(), '10:00', now(), 0)");
             Directory.CreateDirectory(Path.Combine(Env.Store, "uploads", "Dispatch.json"));
             Env.Publish("CityModel", new { City_Id = 1, City_Name = new string('x', 300), Lut = 5 });
+            Env.Publish("ShipperAdviceModel", Enumerable.Range(1, 250).Select(i => (object)new { Id = i, Shipper_Name = new string('x', i == 7 ? 300 : 1), Last_Updated_On = System.DateTime.Now }).ToArray());
 
             Assert.True(await Program.UploadDispatch(false));
             Assert.False(await Program.DownloadCities(await common.getMaxCityLut()));
+            Assert.False(await Program.DownloadShipperAdvice(await common.getMaxDatetimeFromShipperAdvice()));
 
-            Assert.Equal(new[] { "Dispatch", "Cities" }, Env.ErrorScreens());
+            Assert.Equal(new[] { "Dispatch", "Cities", "Shipper Advice" }, Env.ErrorScreens());
             Assert.Equal(new[] { 0 }, Env.Rows<int>("select sync from oms_leopards.dispatch_details"));
         }
     }
