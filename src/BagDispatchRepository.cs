@@ -13,7 +13,7 @@ namespace OMSDataSync
         public async Task<List<BagDispatchModel>> GetDispatchBag(bool IsLog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(IsLog)
@@ -38,7 +38,7 @@ namespace OMSDataSync
         public async Task<bool> update(List<BagDispatchResult> gatepasses)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -67,7 +67,7 @@ namespace OMSDataSync
         public async Task< bool> Save(List<BagDispatchModel> gatepasses,int BranchId)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             var list = new List<BagDispatchResult>();
             try
             {
@@ -112,11 +112,11 @@ namespace OMSDataSync
         public async Task<double> getMaxLut(int BranchId)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                query = "SELECT if(max(lut) is null,1,max(lut))as lut FROM oms_leopards_online.dispatch_bag";
+                query = "SELECT if(max(lut) is null,1,max(lut))as lut FROM oms_leopards_online.dispatch_bag where branch_id=@BranchId";
                 var result = await conn.ExecuteScalarAsync(query, new { BranchId = BranchId });
                 await conn.CloseAsync();
                 return (double)result;

@@ -145,8 +145,7 @@ namespace OMSDataSync
             }
         }
         /// <summary>
-        /// The BranchId argument is not used in the SQL, so this is the highest lut across every
-        /// branch in the online table.
+        /// The highest lut of the branch's rows in the online table.
         /// </summary>
         public async Task<double> getMaxLut(int BranchId)
         {
@@ -158,7 +157,7 @@ namespace OMSDataSync
                     await conn.OpenAsync();
                     // An empty table yields 0 instead of NULL, so the cast below does not fail on
                     // a null result.
-                    query = "SELECT if(max(lut) is null,0,max(lut))as lut FROM oms_leopards_online.dispatch_details";
+                    query = "SELECT if(max(lut) is null,0,max(lut))as lut FROM oms_leopards_online.dispatch_details where branch_id=@BranchId";
                     var result = await conn.ExecuteScalarAsync(sql: query, param: new { BranchId =BranchId });
                     await conn.CloseAsync();
                     // The unboxing cast needs the scalar to come back as a double; any other

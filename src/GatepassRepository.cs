@@ -173,8 +173,7 @@ namespace OMSDataSync
             }
         }
         /// <summary>
-        /// An empty online gate pass table gives 1 here, where the dispatch version gives 0;
-        /// BranchId is unused in the query.
+        /// A branch with no online gate pass gives 1 here, where the dispatch version gives 0.
         /// </summary>
         public async Task<double> getMaxLut(int BranchId)
         {
@@ -184,7 +183,7 @@ namespace OMSDataSync
                 try
                 {
                     await conn.OpenAsync();
-                    query = "SELECT if(max(lut) is null,1,max(lut))as lut FROM oms_leopards_online.dispatch_gatepass";
+                    query = "SELECT if(max(lut) is null,1,max(lut))as lut FROM oms_leopards_online.dispatch_gatepass where branch_id=@BranchId";
                     var result = await conn.ExecuteScalarAsync(sql: query, param: new { BranchId = BranchId });
                     await conn.CloseAsync();
                     return (double)result;

@@ -17,7 +17,7 @@ namespace OMSDataSync
         public async Task<List<VanLoadingModel>> GetVanLoading(bool Islog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(Islog)
@@ -53,7 +53,7 @@ namespace OMSDataSync
         {
 
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
 
@@ -100,7 +100,7 @@ namespace OMSDataSync
         public async Task<bool> Save(List<VanLoadingModel> gatepasses, int BranchId)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             List<GatepassResult> gatepassResults = new List<GatepassResult>();
             try
             {
@@ -156,7 +156,7 @@ namespace OMSDataSync
         public async Task<List<int>> getBranches()
         {            
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -172,17 +172,17 @@ namespace OMSDataSync
         }
 
         /// <summary>
-        /// Returns the highest lut in the whole online dispatch_van_loading table.
+        /// Returns the highest lut of the branch's rows in the online dispatch_van_loading table.
         /// </summary>
         public async Task<double> getMaxLut(int BranchId)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
                 // The IF turns an empty table's NULL into 0, so the cast below never gets a null.
-                query = "SELECT if(max(lut) is null,0,max(lut))as lut FROM oms_leopards_online.dispatch_van_loading";
+                query = "SELECT if(max(lut) is null,0,max(lut))as lut FROM oms_leopards_online.dispatch_van_loading where branch_id=@BranchId";
                 var result = await conn.ExecuteScalarAsync(query, new {BranchId });
                 await conn.CloseAsync();
                 return (double)result;
