@@ -13,7 +13,7 @@ namespace OMSDataSync
         public async Task<List<VanArrivalModel>> GetVanArrival(bool IsLog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(IsLog)
@@ -38,7 +38,7 @@ namespace OMSDataSync
         public async Task<bool> updateVanArrival(List<ArrivalResult> gatepasses)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -67,7 +67,7 @@ namespace OMSDataSync
         public async Task<List<ArrivalModel>> GetBagArrival(bool IsLog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(IsLog)
@@ -92,7 +92,7 @@ namespace OMSDataSync
         public async Task<bool> updateBagArrival(List<ArrivalResult> gatepasses)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -119,7 +119,7 @@ namespace OMSDataSync
         public async Task<List<ArrivalModel>> GetArrivalDetail(bool IsLog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(IsLog)
@@ -144,7 +144,7 @@ namespace OMSDataSync
         public async Task<bool> updateArrivalDetail(List<ArrivalResult> gatepasses)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();

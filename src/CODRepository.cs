@@ -17,7 +17,8 @@ namespace OMSDataSync
     {
         public async Task<string> GetArrivalData()
         {
-            var dbCmd = new MySqlCommand("", new MySqlConnection(globalVariables.connString));
+            using var conn = new MySqlConnection(globalVariables.connString);
+            var dbCmd = new MySqlCommand("", conn);
 
             dbCmd.CommandType = System.Data.CommandType.Text;
             // Zero removes the command timeout, so the call waits as long as the query runs.
@@ -63,7 +64,8 @@ namespace OMSDataSync
         /// </summary>
         public async Task<bool> SaveLocal(List<CODModel> lst)
         {
-            var dbCmd = new MySqlCommand("", new MySqlConnection(globalVariables.connString));
+            using var conn = new MySqlConnection(globalVariables.connString);
+            var dbCmd = new MySqlCommand("", conn);
 
             dbCmd.CommandType = System.Data.CommandType.Text;
 

@@ -13,7 +13,7 @@ namespace OMSDataSync
         public async Task <List<CourierReceiveModel>> GetCourierReceive(bool IsLog)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 if(IsLog)
@@ -38,7 +38,7 @@ namespace OMSDataSync
         public async Task<bool> updateCourierReceive(List<CourierResult> receivelist)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
@@ -69,7 +69,7 @@ namespace OMSDataSync
         public async Task<List<WeightDimentionModel>> GetDMWeight()
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 query = "select * from oms_leopards.weight_dimension where sync=0 limit 3000";
@@ -86,7 +86,7 @@ namespace OMSDataSync
         public async Task<bool> updateDMWeight(List<DimWeightResult> receivelist)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();

@@ -12,7 +12,7 @@ namespace OMSDataSync
         public async Task<string> ExecuteScript(DbScriptModel model)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 string script = model.Script_Text;

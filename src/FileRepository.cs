@@ -13,7 +13,7 @@ namespace OMSDataSync
     {
         public async Task<bool> Save(List<FileDetailsModel> bd)
         {
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             MySqlCommand command = conn.CreateCommand();
             conn.Open();
             try
@@ -42,7 +42,7 @@ namespace OMSDataSync
         }
         public async Task<List<FileDetailsModel>> GetLocalFile()
         {
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             MySqlCommand command = conn.CreateCommand();
             try
             {
@@ -71,19 +71,20 @@ namespace OMSDataSync
         }
         public async Task<bool> UpdateFile(FileDetailsModel model)
         {
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             MySqlCommand command = conn.CreateCommand();
             try
             {
                 conn.Open();
                 command.CommandTimeout = 0;
-                command.CommandText = @"replace into oms_leopards.fileinfo(filename, parentfolder, filesize, createdate,lut)
-                   values(@filename, @parentfolder, @filesize, @createdate,@Lut)";
+                command.CommandText = @"replace into oms_leopards.fileinfo(filename, parentfolder, filesize, createdate,lut,version)
+                   values(@filename, @parentfolder, @filesize, @createdate,@Lut,@version)";
                 command.Parameters.AddWithValue("@filename", model.FileName);
                 command.Parameters.AddWithValue("@parentfolder", model.ParentFolder);
                 command.Parameters.AddWithValue("@filesize", model.FileSize);
                 command.Parameters.AddWithValue("@createdate", model.CreateDate);
                 command.Parameters.AddWithValue("@lut", model.lut);
+                command.Parameters.AddWithValue("@version", model.Version);
                 await command.ExecuteNonQueryAsync();
                 conn.Close();
                 return true;

@@ -13,7 +13,7 @@ namespace OMSDataSync
         public async Task<List<GatepassInOutModel>> GetGatepassInOut()
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 query = @"select trans_id, van_no, route_id, if(time_in is null,time_in,DATE_FORMAT(time_in,'%Y-%m-%d %H:%i:%s'))time_in, if(time_OUT is null,time_OUT,DATE_FORMAT(TIME_OUT,'%Y-%m-%d %H:%i:%s'))time_out, branch_id, seal_no, status, checkin_remarks, checkout_remarks, user_id, create_date, activity, sync, lut from oms_leopards.gatepass_in_out where sync=0";
@@ -30,7 +30,7 @@ namespace OMSDataSync
         public async Task<bool> update(List<GatepassInOutResult> gatepasses)
         {
             string query = string.Empty;
-            MySqlConnection conn = new MySqlConnection(globalVariables.connString);
+            using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
