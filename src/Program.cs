@@ -997,7 +997,7 @@ namespace OMSDataSync
             {
                 errorLog.App_Name = "Navigator";
                 errorLog.Branch_Name = branches[0].ToString();
-                errorLog.Error_Screen = "Users";
+                errorLog.Error_Screen = "Books Courier";
                 errorLog.Sync_Type = "DN";
                 errorLog.Error = ex.Message;
                 elist.Add(errorLog);
@@ -1148,7 +1148,7 @@ namespace OMSDataSync
             {
                 errorLog.App_Name = "Navigator";
                 errorLog.Branch_Name = branches[0].ToString();
-                errorLog.Error_Screen = "Users";
+                errorLog.Error_Screen = "COD";
                 errorLog.Sync_Type = "DN";
                 errorLog.Error = ex.Message;
                 elist.Add(errorLog);
@@ -1573,7 +1573,7 @@ namespace OMSDataSync
         {
             try
             {
-                ServerManager serverManager = new ServerManager();
+                using ServerManager serverManager = new ServerManager();
                 Site site = serverManager.Sites.FirstOrDefault(s => s.Name == "Navigator");
                 if (site != null)
                 {
@@ -1594,7 +1594,7 @@ namespace OMSDataSync
         {
             try
             {
-                ServerManager serverManager = new ServerManager();
+                using ServerManager serverManager = new ServerManager();
                 Site site = serverManager.Sites.FirstOrDefault(s => s.Name == "Navigator");
                 if (site != null)
                 {

@@ -15,13 +15,16 @@ namespace Microsoft.Web.Administration
         Stopped
     }
 
-    public class ServerManager
+    public class ServerManager : IDisposable
     {
         internal static string SitesFile => ConfigurationManager.AppSettings["IisSitesFile"];
 
         public List<Site> Sites { get; } = File.Exists(SitesFile)
             ? File.ReadAllLines(SitesFile).Where(l => l.Trim().Length > 0).Select(l => l.Trim().Split(' ')).Select(p => new Site(p[0], (ObjectState)Enum.Parse(typeof(ObjectState), p[1]))).ToList()
             : new List<Site>();
+
+        // The sites file is read whole above and written whole by Site, so nothing stays open.
+        public void Dispose() { }
     }
 
     public class Site
