@@ -35,14 +35,14 @@ namespace OMSDataSync
                 throw ex;
             }
         }
-        public async Task<bool> updateVanArrival(List<ArrivalResult> gatepasses)
+        public async Task<bool> updateVanArrival(List<ArrivalResult> arrivals)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in arrivals)
                 {
                     if (model.Is_Log)
                     {
@@ -89,14 +89,14 @@ namespace OMSDataSync
                 throw ex;
             }
         }
-        public async Task<bool> updateBagArrival(List<ArrivalResult> gatepasses)
+        public async Task<bool> updateBagArrival(List<ArrivalResult> arrivals)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in arrivals)
                 {
                     if (model.Is_Log)
                     {
@@ -141,14 +141,14 @@ namespace OMSDataSync
                 throw ex;
             }
         }
-        public async Task<bool> updateArrivalDetail(List<ArrivalResult> gatepasses)
+        public async Task<bool> updateArrivalDetail(List<ArrivalResult> arrivals)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in arrivals)
                 {
                     if (model.Is_Log)
                     {

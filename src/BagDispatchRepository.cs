@@ -35,14 +35,14 @@ namespace OMSDataSync
                 throw ex;
             }
         }
-        public async Task<bool> update(List<BagDispatchResult> gatepasses)
+        public async Task<bool> update(List<BagDispatchResult> bags)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in bags)
                 {
                     if(model.Is_Log)
                     {
@@ -64,7 +64,7 @@ namespace OMSDataSync
             }
         }
 
-        public async Task< bool> Save(List<BagDispatchModel> gatepasses,int BranchId)
+        public async Task< bool> Save(List<BagDispatchModel> bags,int BranchId)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
@@ -73,7 +73,7 @@ namespace OMSDataSync
             {
                 await conn.OpenAsync();
                 
-                foreach (var model in gatepasses)
+                foreach (var model in bags)
                 {
                     if(model.Item_No == "0")
                     {

@@ -339,7 +339,7 @@ namespace OMSDataSync
         /// barcode. A range is written only when getCheckRangeExits finds no identical start, end
         /// and station row.
         /// </summary>
-        public async Task<bool> SaveRanges(List<Models.RangesModel> users,int BranchId)
+        public async Task<bool> SaveRanges(List<Models.RangesModel> ranges,int BranchId)
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
@@ -353,7 +353,7 @@ namespace OMSDataSync
                 {
                     BranchId = BranchId
                 });
-                foreach (var model in users)
+                foreach (var model in ranges)
                 {
                     if (model.Is_Lanterio)
                     {
@@ -552,14 +552,14 @@ namespace OMSDataSync
         /// such as client_id, flyer_no, loadsheet_id, screen_type and shipper_id, have no
         /// placeholder in the statement and are not stored.
         /// </summary>
-        public async Task<bool> SaveCODDropBox(List<CODDropBoxModel> codes)
+        public async Task<bool> SaveCODDropBox(List<CODDropBoxModel> bookings)
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in codes)
+                foreach (var model in bookings)
                 {
                     query = @"replace INTO elrolia.rms_cod_booking_dropship
                         (id, booked_packet_cn, created_date, created_time, consignment_name_eng, consignment_phone, consignment_address, 
@@ -1029,14 +1029,14 @@ namespace OMSDataSync
         /// Upserts volumetric weight records by key via REPLACE. Like the booking insert, it writes
         /// to the connection's default database.
         /// </summary>
-        public async Task<bool> SaveEshipVolumeWeight(List<Models.EshipVolumeWeight> booking)
+        public async Task<bool> SaveEshipVolumeWeight(List<Models.EshipVolumeWeight> weights)
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in booking)
+                foreach (var model in weights)
                 {
                     query = @"replace INTO `lss_transaction_vol_weight` (record_id, CN_NUMBER, ship_Length, ship_Width, ship_Height, ship_Content, created_by,  date_created,  is_delete, lut, transmission_flag, ship_Vol_Weight, ship_Measure_Weight, pcs) 
                             values (@record_id, @CN_NUMBER, @ship_Length, @ship_Width, @ship_Height, @ship_Content, @created_by, @date_created,  @is_delete, @lut, @transmission_flag, @ship_Vol_Weight, @ship_Measure_Weight, @pcs)";
@@ -1091,7 +1091,7 @@ namespace OMSDataSync
         /// Inserts shipper advices with REPLACE in multi-row batches of 250. At 30 parameters per
         /// row, each batch uses 7500 placeholders.
         /// </summary>
-        public async Task<bool> SaveShipperAdvice(List<Models.ShipperAdviceModel> booking)
+        public async Task<bool> SaveShipperAdvice(List<Models.ShipperAdviceModel> advices)
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
@@ -1104,7 +1104,7 @@ namespace OMSDataSync
                 int i = 1;
                 string data = "";
                 var parms = new DynamicParameters();
-                foreach (var model in booking)
+                foreach (var model in advices)
                 {
                     // Strips the double quote, backslash, curly opening quote, apostrophe and
                     // slash from free-text fields. The caller's models are modified in place. A
@@ -1179,14 +1179,14 @@ namespace OMSDataSync
         /// <summary>
         /// Upserts special instructions by id with REPLACE. Is_Deleted is stored as received.
         /// </summary>
-        public async Task<bool> SaveInstructions(List<InstructionModel> codes)
+        public async Task<bool> SaveInstructions(List<InstructionModel> instructions)
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in codes)
+                foreach (var model in instructions)
                 {
                     query = @"replace INTO oms_leopards.special_instructions
                         (id, name, short_code, is_deleted, lut)

@@ -83,14 +83,14 @@ namespace OMSDataSync
                 throw ex;
             }
         }
-        public async Task<bool> updateDMWeight(List<DimWeightResult> receivelist)
+        public async Task<bool> updateDMWeight(List<DimWeightResult> weights)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in receivelist)
+                foreach (var model in weights)
                 {
                     query = @"update oms_leopards.weight_dimension set sync=1
                     where cn_number=@Cn_Number and branch_id=@branch_id and activity_date=@Activity_Date and activity_time=@Activity_time and Is_Deleted=@Is_Deleted";

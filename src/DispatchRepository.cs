@@ -52,7 +52,7 @@ namespace OMSDataSync
         /// Returns false on any failure instead of throwing, so rows updated before the failing one
         /// stay flagged while the rest keep their old value.
         /// </summary>
-        public async Task<bool> update(List<DispatchResult> gatepasses)
+        public async Task<bool> update(List<DispatchResult> dispatches)
         {
             var query = string.Empty;
             using (var conn = new MySqlConnection(globalVariables.connString))
@@ -60,7 +60,7 @@ namespace OMSDataSync
                 try
                 {
                     await conn.OpenAsync();
-                    foreach (var model in gatepasses)
+                    foreach (var model in dispatches)
                     {
                         // Log rows are marked done by setting sync back to 0, main rows by setting
                         // sync to 1, matching the opposite filters in GetDispatch.
@@ -89,7 +89,7 @@ namespace OMSDataSync
         /// Upserts each row into the online table one statement at a time on a single connection,
         /// with no transaction, so a failure part-way leaves earlier rows written.
         /// </summary>
-        public async Task<bool> Save(List<DispatchModel> gatepasses, int BranchId)
+        public async Task<bool> Save(List<DispatchModel> dispatches, int BranchId)
         {
 
             var query = string.Empty;
@@ -99,7 +99,7 @@ namespace OMSDataSync
                 try
                 {
                     await conn.OpenAsync();
-                    foreach (var model in gatepasses)
+                    foreach (var model in dispatches)
                     {
                         // On a duplicate key the existing row is updated instead of rejected, so
                         // re-sending the same row is harmless and refreshes its values.

@@ -11,7 +11,7 @@ namespace OMSDataSync
 {
     public class FileRepository
     {
-        public async Task<bool> Save(List<FileDetailsModel> bd)
+        public async Task<bool> Save(List<FileDetailsModel> files)
         {
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
             MySqlCommand command = conn.CreateCommand();
@@ -19,16 +19,16 @@ namespace OMSDataSync
             try
             {
                 command.CommandTimeout = 0;
-                foreach (var bk in bd)
+                foreach (var file in files)
                 {
                     command.CommandText = @"replace into oms_leopards.fileinfo(filename, parentfolder, filesize, createdate,lut,version)
                    values(@filename, @parentfolder, @filesize, @createdate,@Lut,@version)";
-                    command.Parameters.AddWithValue("@filename", bk.FileName);
-                    command.Parameters.AddWithValue("@parentfolder", bk.ParentFolder);
-                    command.Parameters.AddWithValue("@filesize",bk.FileSize);
-                    command.Parameters.AddWithValue("@createdate", bk.CreateDate);
-                    command.Parameters.AddWithValue("@lut", bk.lut);
-                    command.Parameters.AddWithValue("@version", bk.Version);
+                    command.Parameters.AddWithValue("@filename", file.FileName);
+                    command.Parameters.AddWithValue("@parentfolder", file.ParentFolder);
+                    command.Parameters.AddWithValue("@filesize",file.FileSize);
+                    command.Parameters.AddWithValue("@createdate", file.CreateDate);
+                    command.Parameters.AddWithValue("@lut", file.lut);
+                    command.Parameters.AddWithValue("@version", file.Version);
                     await command.ExecuteNonQueryAsync();
                     command.Parameters.Clear();
                 }

@@ -49,7 +49,7 @@ namespace OMSDataSync
         /// Flips the sync flag for each row sent, so the next GetVanLoading call does not select it
         /// again. A row is matched on van_no, trans_id, branch_id, item and Created_Date together.
         /// </summary>
-        public async Task<bool> update(List<VanLoadingResult> gatepasses)
+        public async Task<bool> update(List<VanLoadingResult> loadings)
         {
 
             string query = string.Empty;
@@ -58,7 +58,7 @@ namespace OMSDataSync
             {
 
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in loadings)
                 {
                     // Log rows are cleared to sync = 0 and main rows are set to sync = 1. Each is
                     // the opposite of the flag its selection query looks for.
@@ -97,7 +97,7 @@ namespace OMSDataSync
         /// Copies rows into the online table one at a time. REPLACE overwrites any row with the
         /// same key, so sending a row again does not add a duplicate.
         /// </summary>
-        public async Task<bool> Save(List<VanLoadingModel> gatepasses, int BranchId)
+        public async Task<bool> Save(List<VanLoadingModel> loadings, int BranchId)
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
@@ -105,7 +105,7 @@ namespace OMSDataSync
             try
             {
                 await conn.OpenAsync();
-                foreach (var model in gatepasses)
+                foreach (var model in loadings)
                 {
                     // modified_date comes from the online server's clock through now(), not from
                     // the source row.
