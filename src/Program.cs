@@ -55,8 +55,8 @@ namespace OMSDataSync
             {
                 string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
                 string file = new Uri(path).LocalPath;
-                FileVersionInfo expressfileinfo = FileVersionInfo.GetVersionInfo(file);
-                Version CurrentFileVersion = new Version(expressfileinfo.FileVersion);
+                FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(file);
+                Version CurrentFileVersion = new Version(versionInfo.FileVersion);
                 Version LastestVersion = CommFunctions.GetUpdateVersion();
                 if (LastestVersion > CurrentFileVersion)
                 {
@@ -271,7 +271,7 @@ namespace OMSDataSync
                 {
                     Console.WriteLine("Download Van Data!");
                     double lut = await cmRepo.getMaxVanLut(branch);
-                    var Courier = await DownloadVan(branch, lut);
+                    var Van = await DownloadVan(branch, lut);
                 }
 
                 #endregion
@@ -293,7 +293,7 @@ namespace OMSDataSync
                     Console.WriteLine("Download Bag Data!");
                     double lut = await bagrepo.getMaxLut(branch);
 
-                    var FileResult = await DownloadBagDispatch(branch, lut);
+                    var BagResult = await DownloadBagDispatch(branch, lut);
 
                 }
                 #endregion
@@ -303,7 +303,7 @@ namespace OMSDataSync
                 {
                     Console.WriteLine("Download Dispatch Data!");
                     double lut = await disprepo.getMaxLut(branch);
-                    var FileResult = await DownloadDispatch(branch, lut);
+                    var DispatchResult = await DownloadDispatch(branch, lut);
 
                 }
                 #endregion
@@ -352,7 +352,7 @@ namespace OMSDataSync
                 foreach (var branch in branches)
                 {
                     long id = await cmRepo.getMaxDropBoxId(branch);
-                    var codes = await DownloadCODDropBox(branch, id);
+                    var DropBox = await DownloadCODDropBox(branch, id);
                 }
                 Console.WriteLine("CODDropBox Updated!");
 
@@ -1339,14 +1339,14 @@ namespace OMSDataSync
                         }
                     }
                     #region Copy Files..
-                    string FormerPath = CommFunctions.getHostingPath();
-                    if (!Directory.Exists(FormerPath + "\\temp\\"))
+                    string HostingPath = CommFunctions.getHostingPath();
+                    if (!Directory.Exists(HostingPath + "\\temp\\"))
                     {
-                        Directory.CreateDirectory(FormerPath + "\\temp\\");
+                        Directory.CreateDirectory(HostingPath + "\\temp\\");
                     }
                     else
-                        Directory.CreateDirectory(FormerPath + "\\temp\\");
-                    DirectoryInfo root = new DirectoryInfo(FormerPath + "\\temp\\");
+                        Directory.CreateDirectory(HostingPath + "\\temp\\");
+                    DirectoryInfo root = new DirectoryInfo(HostingPath + "\\temp\\");
 
                     foreach (DirectoryInfo dir in root.GetDirectories())
                     {
@@ -1355,26 +1355,26 @@ namespace OMSDataSync
                         {
                             foreach (FileInfo fi in dir.GetFiles())
                             {
-                                fi.CopyTo(FormerPath + "\\bin\\" + fi.Name, true);
+                                fi.CopyTo(HostingPath + "\\bin\\" + fi.Name, true);
                             }
                         }
                         else if (dir.Name.ToLower() == "views")
                         {
                             foreach (FileInfo fi in dir.GetFiles())
                             {
-                                fi.CopyTo(FormerPath + "\\views\\" + fi.Name, true);
+                                fi.CopyTo(HostingPath + "\\views\\" + fi.Name, true);
                             }
                             foreach (DirectoryInfo sdir in dir.GetDirectories())
                             {
                                 
                                 foreach (FileInfo fis in sdir.GetFiles())
                                 {
-                                    if (!Directory.Exists(FormerPath + "\\views\\" + sdir.Name))
+                                    if (!Directory.Exists(HostingPath + "\\views\\" + sdir.Name))
                                     {
-                                        Directory.CreateDirectory(FormerPath + "\\views\\" + sdir.Name);
+                                        Directory.CreateDirectory(HostingPath + "\\views\\" + sdir.Name);
                                        
                                     }
-                                    string FilePath = FormerPath + "\\views\\" + sdir.Name + "\\" + fis.Name;
+                                    string FilePath = HostingPath + "\\views\\" + sdir.Name + "\\" + fis.Name;
                                     if (File.Exists(FilePath))
                                     {
                                         // If file found, delete it    
@@ -1391,31 +1391,31 @@ namespace OMSDataSync
                         {
                             foreach (FileInfo fi in dir.GetFiles())
                             {
-                                fi.CopyTo(FormerPath + "\\reports\\" + fi.Name, true);
+                                fi.CopyTo(HostingPath + "\\reports\\" + fi.Name, true);
                             }
                         }
                         else if (dir.Name.ToLower() == "scripts")
                         {
                             foreach (FileInfo fi in dir.GetFiles())
                             {
-                                fi.CopyTo(FormerPath + "\\scripts\\" + fi.Name, true);
+                                fi.CopyTo(HostingPath + "\\scripts\\" + fi.Name, true);
                             }
                         }
                         else if (dir.Name.ToLower() == "content")
                         {
                             foreach (FileInfo fi in dir.GetFiles())
                             {
-                                fi.CopyTo(FormerPath + "\\content\\" + fi.Name, true);
+                                fi.CopyTo(HostingPath + "\\content\\" + fi.Name, true);
                             }
                         }
                     }
                     #endregion
                     #region Clean files..
                     
-                    if (Directory.Exists(FormerPath + "\\temp\\"))
+                    if (Directory.Exists(HostingPath + "\\temp\\"))
                     {
                         await Task.Delay(10000);
-                        Directory.Delete(FormerPath + "\\temp\\", true);
+                        Directory.Delete(HostingPath + "\\temp\\", true);
                     }
                     #endregion
                     if (difference.Count > 0)
@@ -1478,8 +1478,8 @@ namespace OMSDataSync
             try
             {
                 CommonRepository repo = new CommonRepository();
-                long BookingId = await repo.getMaxEShipVolumeWeightRecordId();
-                var Result = await CommFunctions.DownLoadData<EshipVolumeWeight>("EShipBooking", BranchId, BookingId, 0);
+                long RecordId = await repo.getMaxEShipVolumeWeightRecordId();
+                var Result = await CommFunctions.DownLoadData<EshipVolumeWeight>("EShipBooking", BranchId, RecordId, 0);
                 if (Result.Count > 0)
                 {
                     await repo.SaveEshipVolumeWeight(Result);
@@ -1518,8 +1518,8 @@ namespace OMSDataSync
                     model.Branch_Id =(uint) BranchId;
                     model.Response_Text = response;
                     list.Add(model);
-                    var test = await CommFunctions.UploadData("DbScript", list);
-                    if(test.status == 1)
+                    var res = await CommFunctions.UploadData("DbScript", list);
+                    if(res.status == 1)
                     {
                         Console.WriteLine("Run Script Sucessfully!");
                     }
