@@ -68,7 +68,6 @@ namespace OMSDataSync
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
-            var list = new List<BagDispatchResult>();
             try
             {
                 await conn.OpenAsync();

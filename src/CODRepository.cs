@@ -33,7 +33,7 @@ namespace OMSDataSync
             await dbCmd.Connection.OpenAsync();
             DataTable dt = new DataTable();
             // Load reads every row into the table before the connection is closed below.
-            MySqlDataReader reader = (MySqlDataReader)dbCmd.ExecuteReader();
+            MySqlDataReader reader = dbCmd.ExecuteReader();
             dt.Load(reader);
             await dbCmd.Connection.CloseAsync();
             // Clearing the pool drops idle pooled connections for this connection string, so the
@@ -41,10 +41,8 @@ namespace OMSDataSync
             MySqlConnection.ClearPool(dbCmd.Connection);
 
             string str = "";
-            int i = 0;
-            int rows = 0;
-            rows = dt.Rows.Count;
-            for (i = 0; i <= rows - 1; i++)
+            int rows = dt.Rows.Count;
+            for (int i = 0; i <= rows - 1; i++)
             {
                 // Every number but the last gets a trailing comma, so two rows give "A","B" and no
                 // rows give an empty string, not "".

@@ -41,7 +41,6 @@ namespace OMSDataSync
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
-            List<GatepassResult> gpass = new List<GatepassResult>();
             try
             {
                 await conn.OpenAsync();
@@ -1095,7 +1094,6 @@ namespace OMSDataSync
         {
             string query = string.Empty;
             using var conn = new MySql.Data.MySqlClient.MySqlConnection(globalVariables.connString);
-            int a = 1;
             try
             {
                 await conn.OpenAsync();

@@ -75,7 +75,6 @@ namespace OMSDataSync
             var query = string.Empty;
             using (var conn = new MySqlConnection(globalVariables.connString))
             {
-                List<GatepassResult> gates = new List<GatepassResult>();
                 try
                 {
                     await conn.OpenAsync();

@@ -1312,12 +1312,10 @@ namespace OMSDataSync
             FileRepository fileRepository = new FileRepository();
             try
             {
-                CommonRepository repo = new CommonRepository();
                 var Result = await CommFunctions.DownLoadDataTest<FileDetailsModel>("BagDispatch", 0, 0);
                 if (Result.Count > 0)
                 {
-                    var FileDB = await fileRepository.GetLocalFile();
-                    var files = FileDB;
+                    var files = await fileRepository.GetLocalFile();
                     var difference = Result
                         .Where(a => files.All(b => a.lut != b.lut))
                         .ToList();

@@ -101,7 +101,6 @@ namespace OMSDataSync
         {
             string query = string.Empty;
             using MySqlConnection conn = new MySqlConnection(globalVariables.connString);
-            List<GatepassResult> gatepassResults = new List<GatepassResult>();
             try
             {
                 await conn.OpenAsync();
