@@ -6,8 +6,8 @@ using Xunit;
 namespace OMSDataSync.Tests
 {
     /// <summary>
-    /// Jobs 2 to 7 and 18 to 31: each download asks the server for the rows newer than the local
-    /// watermark, as Main asks, and saves them.
+    /// Each download asks the server for the rows newer than the local watermark, as Main asks,
+    /// and saves them.
     /// </summary>
     public class DownloadTests
     {

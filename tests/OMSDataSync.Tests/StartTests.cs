@@ -5,7 +5,7 @@ using Xunit;
 namespace OMSDataSync.Tests
 {
     /// <summary>
-    /// Job 0 and 1: the program itself, started as the schedule starts it.
+    /// The program itself, started as the schedule starts it.
     /// </summary>
     public class StartTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace OMSDataSync.Tests
 {
     /// <summary>
-    /// Jobs 8 to 17: each upload sends its unsynced rows, and the rows that the server acknowledged
+    /// Each upload sends its unsynced rows, and the rows that the server acknowledged
     /// are marked: main-table rows sync=1, log rows sync=0.
     /// </summary>
     public class UploadTests
